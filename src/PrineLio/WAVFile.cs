@@ -81,6 +81,76 @@ namespace PrineLio
     }
 #endif
 
+	/**
+	 * Writes a PCM WAV file: a 44-byte header, then the samples.
+	 */
+	class WAVFile
+	{
+		private const int HEADER_SIZE = 44;
+
+		private System.IO.FileStream mFileStream;
+		private WAVFormat mWAVFormat;
+		private uint mDataSizeBytes;
+
+		public WAVFile()
+		{
+			mFileStream = null;
+			mDataSizeBytes = 0;
+		}
+
+		/**
+		 * Opens the file and writes the header with the sizes still at 0; Close fills them in.
+		 */
+		public void Create(string pFilename, bool pStereo, int pSampleRate, short pBitsPerSample, bool pOverwrite)
+		{
+			if (!pOverwrite && System.IO.File.Exists(pFilename))
+				throw new WAVFileIOException("File " + pFilename + " already exists", "WAVFile.Create()");
+
+			mWAVFormat = new WAVFormat((byte)(pStereo ? 2 : 1), pSampleRate, pBitsPerSample);
+			mDataSizeBytes = 0;
+			mFileStream = new System.IO.FileStream(pFilename, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+			WriteHeader();
+		}
+
+		public void AddSample_16bit(short pSample)
+		{
+			if (mWAVFormat.BitsPerSample != 16)
+				throw new WAVFileBitsPerSampleException("Can't add a 16-bit sample to a " + mWAVFormat.BitsPerSample + "-bit file", "WAVFile.AddSample_16bit()", mWAVFormat.BitsPerSample);
+
+			mFileStream.Write(DataTools.LE_UINT16ToByteArray((ushort)pSample), 0, 2);
+			mDataSizeBytes += 2;
+		}
+
+		public void Close()
+		{
+			mFileStream.Seek(0, System.IO.SeekOrigin.Begin);
+			WriteHeader();
+			mFileStream.Close();
+			mFileStream = null;
+		}
+
+		private void WriteHeader()
+		{
+			byte[] header = new byte[HEADER_SIZE];
+			short blockAlign = (short)(mWAVFormat.NumChannels * mWAVFormat.BitsPerSample / 8);
+
+			System.Text.Encoding.ASCII.GetBytes("RIFF").CopyTo(header, 0);
+			DataTools.LE_UINT32ToByteArray(HEADER_SIZE - 8 + mDataSizeBytes, ref header, 4);
+			System.Text.Encoding.ASCII.GetBytes("WAVEfmt ").CopyTo(header, 8);
+			DataTools.LE_UINT32ToByteArray(16, ref header, 16);
+			DataTools.LE_UINT16ToByteArray(1, ref header, 20);
+			DataTools.LE_UINT16ToByteArray(mWAVFormat.NumChannels, ref header, 22);
+			DataTools.LE_UINT32ToByteArray((uint)mWAVFormat.SampleRateHz, ref header, 24);
+			DataTools.LE_UINT32ToByteArray((uint)(mWAVFormat.SampleRateHz * blockAlign), ref header, 28);
+			DataTools.LE_UINT16ToByteArray((ushort)blockAlign, ref header, 32);
+			DataTools.LE_UINT16ToByteArray((ushort)mWAVFormat.BitsPerSample, ref header, 34);
+			System.Text.Encoding.ASCII.GetBytes("data").CopyTo(header, 36);
+			DataTools.LE_UINT32ToByteArray(mDataSizeBytes, ref header, 40);
+
+			mFileStream.Write(header, 0, HEADER_SIZE);
+		}
+	}
+
     #region Additional Classes
 
     /**
