@@ -211,11 +211,11 @@ namespace AudioTrackMuxer
 		{
 			// Only the count matters, since every bit tone has the same length. Only the last
 			// inter-byte gap is removed. For example, 1 byte gives (1032-72)/48000 = 0.02 s. Zero
-			// bytes gives a negative time.
+			// bytes take no time.
 			byte[] bytesBuffer = new byte[numberOfBytes];
 			List<short> audioSamples = GenerateTonesFromByteArray(bytesBuffer);
 			List<short> byteTrailingSilence = GenerateInterByteSilence();
-			int numSamplesMinusTrailingSilence = audioSamples.Count - byteTrailingSilence.Count;
+			int numSamplesMinusTrailingSilence = Math.Max(0, audioSamples.Count - byteTrailingSilence.Count);
 			double byteTime = (double)numSamplesMinusTrailingSilence / (double)SampleRate;
 			return byteTime;
 		}

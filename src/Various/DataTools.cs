@@ -304,8 +304,8 @@ namespace Various
 
 				for (i = 0; i < 8; i++)
 				{
-					work = (byte)(work << 1);
-					if ((work & 0x80) != 0) work = (byte)(work ^ CRC8POLY);
+					if ((work & 0x80) != 0) work = (byte)((work << 1) ^ CRC8POLY);
+					else work = (byte)(work << 1);
 				}
 				pos++;
 			}

@@ -51,6 +51,29 @@ namespace AudioTrackMuxer.Tests
 		}
 
 		[Fact]
+		public void ByteTimeLeavesOutTheLastGapAndIsZeroForNoBytes()
+		{
+			AudioEncoder encoder = new AudioEncoder();
+
+			Assert.Equal(0, encoder.CalculateByteTime(0));
+			Assert.Equal(0.02, encoder.CalculateByteTime(1), 10);
+			Assert.Equal(0.0415, encoder.CalculateByteTime(2), 10);
+		}
+
+		[Fact]
+		public void SettingsOfferTheDefaultsAndTwentyAmplitudes()
+		{
+			Assert.Contains(48000, AudioEncoder.PossibleSampleRates);
+			Assert.Equal(new List<int> { 500 }, AudioEncoder.PossibleBitRates);
+			Assert.Equal(new List<int> { 2000 }, AudioEncoder.PossibleBinary_Zero_Frequency);
+			Assert.Equal(new List<int> { 4000 }, AudioEncoder.PossibleBinary_One_Frequency);
+			List<double> amplitudes = AudioEncoder.PossibleAmplitudes;
+			Assert.Equal(20, amplitudes.Count);
+			Assert.Equal(0.05, amplitudes[0], 10);
+			Assert.Equal(1.0, amplitudes[19], 10);
+		}
+
+		[Fact]
 		public void MainWithTooFewArgumentsReturnsOne()
 		{
 			Assert.Equal(1, Program.Main(new[] { "data.bin" }));
