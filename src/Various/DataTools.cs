@@ -46,9 +46,9 @@ namespace Various
 			uint returnValue;
 
 			returnValue = 0;
-			returnValue = (returnValue << 8) + (uint)b[0];
-			returnValue = (returnValue << 8) + (uint)b[1];
-			returnValue = (returnValue << 8) + (uint)b[2];
+			returnValue = (returnValue << 8) + b[0];
+			returnValue = (returnValue << 8) + b[1];
+			returnValue = (returnValue << 8) + b[2];
 
 			return returnValue;
 		}
@@ -58,23 +58,17 @@ namespace Various
 		public static byte [] BE_UINT24ToByteArray(uint int24)
 		{
 			byte[] b = new byte[3];
-			int i;
-
-			i = 0;
-			b[i+0] = (byte)((int24 >> 16) & 0xFF);
-			b[i+1] = (byte)((int24 >> 8) & 0xFF);
-			b[i+2] = (byte)(int24 & 0xFF);
+			b[0] = (byte)((int24 >> 16) & 0xFF);
+			b[1] = (byte)((int24 >> 8) & 0xFF);
+			b[2] = (byte)(int24 & 0xFF);
 
 			return b;
 		}
 		public static byte[] BE_UINT16ToByteArray(ushort int16)
 		{
 			byte[] b = new byte[2];
-			int i;
-
-			i = 0;
-			b[i+0] = (byte)((int16 >> 8) & 0xFF);
-			b[i+1] = (byte)(int16 & 0xFF);
+			b[0] = (byte)((int16 >> 8) & 0xFF);
+			b[1] = (byte)(int16 & 0xFF);
 
 			return b;
 		}		
@@ -84,14 +78,11 @@ namespace Various
 		public static byte[] BE_UINT40ToByteArray(ulong uint40)
 		{
 			byte[] b = new byte[5];
-			int i;
-
-			i = 0;
-			b[i+0] = (byte)((uint40 >> 32) & 0xFF);
-			b[i+1] = (byte)((uint40 >> 24) & 0xFF);
-			b[i+2] = (byte)((uint40 >> 16) & 0xFF);
-			b[i+3] = (byte)((uint40 >> 8) & 0xFF);
-			b[i+4] = (byte)(uint40 & 0xFF);
+			b[0] = (byte)((uint40 >> 32) & 0xFF);
+			b[1] = (byte)((uint40 >> 24) & 0xFF);
+			b[2] = (byte)((uint40 >> 16) & 0xFF);
+			b[3] = (byte)((uint40 >> 8) & 0xFF);
+			b[4] = (byte)(uint40 & 0xFF);
 
 			return b;
 		}
@@ -100,11 +91,11 @@ namespace Various
 			ulong returnValue;
 
 			returnValue = 0;
-			returnValue = (returnValue << 8) + (ulong)b[0];
-			returnValue = (returnValue << 8) + (ulong)b[1];
-			returnValue = (returnValue << 8) + (ulong)b[2];
-			returnValue = (returnValue << 8) + (ulong)b[3];
-			returnValue = (returnValue << 8) + (ulong)b[4];
+			returnValue = (returnValue << 8) + b[0];
+			returnValue = (returnValue << 8) + b[1];
+			returnValue = (returnValue << 8) + b[2];
+			returnValue = (returnValue << 8) + b[3];
+			returnValue = (returnValue << 8) + b[4];
 
 			return returnValue;
 		}
@@ -113,10 +104,10 @@ namespace Various
 			uint returnValue;
 
 			returnValue = 0;
-			returnValue = (returnValue << 8) + (uint)b[index+0];
-			returnValue = (returnValue << 8) + (uint)b[index+1];
-			returnValue = (returnValue << 8) + (uint)b[index+2];
-			returnValue = (returnValue << 8) + (uint)b[index+3];
+			returnValue = (returnValue << 8) + b[index+0];
+			returnValue = (returnValue << 8) + b[index+1];
+			returnValue = (returnValue << 8) + b[index+2];
+			returnValue = (returnValue << 8) + b[index+3];
 
 			return returnValue;
 		}
@@ -131,10 +122,10 @@ namespace Various
 			uint returnValue;
 
 			returnValue = 0;
-			returnValue = (returnValue << 8) + (uint)b[index+3];
-			returnValue = (returnValue << 8) + (uint)b[index+2];
-			returnValue = (returnValue << 8) + (uint)b[index+1];
-			returnValue = (returnValue << 8) + (uint)b[index+0];
+			returnValue = (returnValue << 8) + b[index+3];
+			returnValue = (returnValue << 8) + b[index+2];
+			returnValue = (returnValue << 8) + b[index+1];
+			returnValue = (returnValue << 8) + b[index+0];
 
 			return returnValue;
 		}
@@ -175,16 +166,15 @@ namespace Various
 		}
 
 		/// <summary>
-		/// The shifted zero contributes nothing, so this is b[index]*256 + b[index+1]. For example,
-		/// {0x12,0x34} gives 0x1234.
+		/// b[index]*256 + b[index+1]. For example, {0x12,0x34} gives 0x1234.
 		/// </summary>
 		public static ushort BE_ByteArrayToUINT16(byte[] b, int index)
 		{
-			return (ushort)(((ushort)(((byte)0x00 << 8) + b[index+0]) << 8) + b[index+1]);
+			return (ushort)((b[index+0] << 8) + b[index+1]);
 		}
 		public static ushort LE_ByteArrayToUINT16(byte[] b, int index)
 		{
-			return (ushort)(((ushort)(((byte)0x00 << 8) + b[index+1]) << 8) + b[index+0]);
+			return (ushort)((b[index+1] << 8) + b[index+0]);
 		}
 		public static ushort LE_ByteArrayToUINT16(byte[] b)
 		{ return LE_ByteArrayToUINT16(b, 0); }
@@ -228,7 +218,7 @@ namespace Various
 			byte work;
 
 			work = (byte)(inbyte ^ crc);
-			crc = (byte)CRC8INIT;
+			crc = CRC8INIT;
 
 			if ((work & 0x01) != 0)
 			{
@@ -275,7 +265,7 @@ namespace Various
 			byte work;
 
 			pos = offset;
-			work = (byte)CRC8INIT;
+			work = CRC8INIT;
 
 			while (pos < offset+len)
 			{
@@ -295,7 +285,7 @@ namespace Various
 			int i;
 			byte work;
 
-			work = (byte)CRC8INIT;
+			work = CRC8INIT;
 			pos = offset;
 
 			while (pos < offset+len)
@@ -327,10 +317,10 @@ namespace Various
 			for (pos = offset; pos < offset+len; pos++)
 			{
 				work = (ushort)(work ^ data[pos]);
-				work = (ushort)((ushort)(work >> 8) | (ushort)(work << 8));
-				work = (ushort)(work ^ (ushort)((work & 0xff00) << 4));
-				work = (ushort)(work ^ (ushort)((work & 0xff00) >> 8 >> 4));
-				work = (ushort)(work ^ (ushort)((work & 0xff00) >> 5));
+				work = (ushort)((work >> 8) | (work << 8));
+				work = (ushort)(work ^ ((work & 0xff00) << 4));
+				work = (ushort)(work ^ ((work & 0xff00) >> 8 >> 4));
+				work = (ushort)(work ^ ((work & 0xff00) >> 5));
 			}
 
 			return work;
