@@ -80,7 +80,7 @@ namespace AudioTrackMuxer
 		{
 			// calculate bit signal values
 			bit_signal_length = SampleRate/BitRate;
-			inter_bit_length = (int)((1.0/(double)Binary_Zero_Frequency)/(1.0/SampleRate));
+			inter_bit_length = (int)((1.0/Binary_Zero_Frequency)/(1.0/SampleRate));
 			inter_byte_length = 3*inter_bit_length;
 		}
 
@@ -112,7 +112,7 @@ namespace AudioTrackMuxer
 				freq = Binary_One_Frequency;
 			
 			for(int ii=0;ii<bit_signal_length;ii++)
-				samples.Add ((short)(Amplitude*short.MaxValue*Math.Sin (2.0f*Math.PI*(float)ii*freq/SampleRate + Phase*Math.PI)));
+				samples.Add ((short)(Amplitude*short.MaxValue*Math.Sin (2.0*Math.PI*ii*freq/SampleRate + Phase*Math.PI)));
 			
 			return samples;
 		}
@@ -123,7 +123,7 @@ namespace AudioTrackMuxer
 			
 			for(int ii=0;ii<inter_byte_length;ii++)
 			{
-				samples.Add ((short)0);
+				samples.Add (0);
 			}
 			
 			return samples;
@@ -135,7 +135,7 @@ namespace AudioTrackMuxer
 
 			for(int ii=0;ii<inter_bit_length;ii++)
 			{
-				samples.Add ((short)0);
+				samples.Add (0);
 			}
 			
 			return samples;
@@ -216,7 +216,7 @@ namespace AudioTrackMuxer
 			List<short> audioSamples = GenerateTonesFromByteArray(bytesBuffer);
 			List<short> byteTrailingSilence = GenerateInterByteSilence();
 			int numSamplesMinusTrailingSilence = Math.Max(0, audioSamples.Count - byteTrailingSilence.Count);
-			double byteTime = (double)numSamplesMinusTrailingSilence / (double)SampleRate;
+			double byteTime = (double)numSamplesMinusTrailingSilence / SampleRate;
 			return byteTime;
 		}
         
